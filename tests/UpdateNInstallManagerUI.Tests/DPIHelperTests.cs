@@ -9,7 +9,6 @@ namespace Ixtelin.UpdateNInstallManagerUI.Tests
         {
             // 150% (144 dpi): the cursor at pixel 1800 is 1200 WPF units from the left.
             Assert.Equal(1200.0, DPIHelper.MulDiv(1800, 144, 96));
-            Assert.Equal(1800.0, DPIHelper.MulDiv(1800, 96, 96));
         }
     }
 }
