@@ -222,6 +222,13 @@ namespace Ixtelin.UpdateNInstallManagerUI
                     nimenu = null;
                 }
 
+                if (balloon != null)
+                {
+                    balloon.Close();
+                    balloon = null;
+                }
+                bBalloonExistence = false;
+
                 if (ni != null)
                 {
                     ni.Dispose();
@@ -587,7 +594,8 @@ namespace Ixtelin.UpdateNInstallManagerUI
                     handler(sender, e);
                 }
 
-                if (IUpdateManager != null)
+                // A subscriber may cancel the close too; the engine then stays attached.
+                if (!e.Cancel && IUpdateManager != null)
                 {
                     // Removing with a new delegate works because delegates to the same static
                     // method compare equal. Without this, later engine events would still reach

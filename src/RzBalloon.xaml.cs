@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Forms = System.Windows.Forms;
 
 namespace Ixtelin.UpdateNInstallManagerUI
 {
@@ -12,7 +11,8 @@ namespace Ixtelin.UpdateNInstallManagerUI
     {
         /// <summary>
         /// Slides in from below the primary screen and stops with its bottom edge on the working
-        /// area; e.g. a working-area height of 1040 gives a final Top of 950.
+        /// area, both in device-independent units; e.g. a working-area height of 1040 gives a final
+        /// Top of 950.
         /// </summary>
         public RzBalloon()
         {
@@ -21,7 +21,7 @@ namespace Ixtelin.UpdateNInstallManagerUI
             this.Left = System.Windows.SystemParameters.PrimaryScreenWidth - this.Width;
 
             ((System.Windows.Media.Animation.DoubleAnimation)((System.Windows.Media.Animation.Storyboard)this.Resources["FadeIn"]).Children[1]).From = System.Windows.SystemParameters.PrimaryScreenHeight;
-            ((System.Windows.Media.Animation.DoubleAnimation)((System.Windows.Media.Animation.Storyboard)this.Resources["FadeIn"]).Children[1]).To = Forms.Screen.PrimaryScreen.WorkingArea.Height - this.Height;
+            ((System.Windows.Media.Animation.DoubleAnimation)((System.Windows.Media.Animation.Storyboard)this.Resources["FadeIn"]).Children[1]).To = System.Windows.SystemParameters.WorkArea.Height - this.Height;
         }
 
         private void spBalloon_InstallSynapse_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
