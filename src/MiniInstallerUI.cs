@@ -222,12 +222,7 @@ namespace Ixtelin.UpdateNInstallManagerUI
                     nimenu = null;
                 }
 
-                if (balloon != null)
-                {
-                    balloon.Close();
-                    balloon = null;
-                }
-                bBalloonExistence = false;
+                Close_MiniInstallerUI_Balloon();
 
                 if (ni != null)
                 {
