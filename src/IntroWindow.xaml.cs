@@ -115,9 +115,9 @@ namespace Ixtelin.UpdateNInstallManagerUI
 
             INTROPAGE page = INTROPAGE.NONE;
 
-            // Wraps from the first page to the last: DEVICE (1) minus one is 0, so HEATMAP is
-            // shown.
-            if ( (int)IntroPage-1 == 0 )
+            // Wraps from the first page to the last: DEVICE (1) minus one is NONE (0), so HEATMAP
+            // is shown.
+            if ( (int)IntroPage-1 == (int)INTROPAGE.NONE )
             {
                 page = INTROPAGE.HEATMAP;
             }
@@ -139,7 +139,7 @@ namespace Ixtelin.UpdateNInstallManagerUI
             INTROPAGE page = INTROPAGE.NONE;
 
             // Wraps from HEATMAP (3) back to DEVICE.
-            if ((int)IntroPage + 1 == 4)
+            if ((int)IntroPage + 1 == (int)INTROPAGE.END)
             {
                 page = INTROPAGE.DEVICE;
             }
