@@ -24,7 +24,7 @@ namespace Ixtelin.UpdateNInstallManagerUI
             // Taskbar progress runs from 0.0 to 1.0, so a percent of 45 becomes 0.45.
             TaskbarItemProgressValue = taskbarItemProgressValue / 100.0;
             // The error state shows the taskbar button's progress in the error color.
-            bTaskbarItemProgressStatus = TaskbarItemProgressState.Error;
+            TaskbarItemProgressStatus = TaskbarItemProgressState.Error;
         }
 
         private void OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -43,7 +43,7 @@ namespace Ixtelin.UpdateNInstallManagerUI
             MiniInstallerUI.ResetToNotifyIcon_MiniInstallerUI();
         }
 
-        TaskbarItemProgressState bTaskbarItemProgressStatus
+        TaskbarItemProgressState TaskbarItemProgressStatus
         {
             get { return TaskbarItemProgressState.None; }
             set { TaskbarItemInfo.ProgressState = value; }

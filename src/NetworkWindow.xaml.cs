@@ -27,7 +27,7 @@ namespace Ixtelin.UpdateNInstallManagerUI
             // TaskbarItemInfo expects 0.0 to 1.0. For example, 45 becomes 0.45. Integer division
             // would have turned every value below 100 into 0, so the cast matters.
             TaskbarItemProgressValue = (double)taskbarItemProgressValue / 100;
-            bTaskbarItemProgressStatus = TaskbarItemProgressState.Error;
+            TaskbarItemProgressStatus = TaskbarItemProgressState.Error;
 
         }
 
@@ -72,7 +72,7 @@ namespace Ixtelin.UpdateNInstallManagerUI
          */
 
         /*	taskbarItem indicator	*/
-        private TaskbarItemProgressState bTaskbarItemProgressStatus
+        private TaskbarItemProgressState TaskbarItemProgressStatus
         {
             get
             {
