@@ -75,7 +75,7 @@ namespace Ixtelin.UpdateNInstallManagerUI
                     case 0x380C:
                     case 0x3C0C:
                     case 0xE40C:
-                        Resources.Cultures.Resources.Culture = new CultureInfo("fr-FR"); ;
+                        Resources.Cultures.Resources.Culture = new CultureInfo("fr-FR");
                         break;
                     case 0x411://ja-JP				
                         Resources.Cultures.Resources.Culture = new CultureInfo("ja-JP");
