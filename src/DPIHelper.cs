@@ -77,11 +77,9 @@ namespace Ixtelin.UpdateNInstallManagerUI
         /// </summary>
         public static double MulDiv(int number, int numerator, int denominator)
         {
-            var ratio = (double)numerator / (double)denominator;
+            var ratio = (double)numerator / denominator;
 
-            var retVal = (double)number / ratio;
-
-            return retVal;
+            return number / ratio;
         }
 
         public double ScaleX(int x)
